@@ -55,7 +55,12 @@ namespace VelroVio
 
 		public object Value {
 			// ImageConverter turns raw encoded image bytes into an Image; other types throw.
-			set { picControl.Image = (Image)imgconv.ConvertFrom(value); }
+			set
+			{
+				Image old = picControl.Image;
+				picControl.Image = (Image)imgconv.ConvertFrom(value);
+				if (old != null) old.Dispose();
+			}
 			}
 
 
@@ -108,6 +113,8 @@ namespace VelroVio
 	        Microsoft.Win32.RegistryKey inprocServer32 = k.OpenSubKey("InprocServer32", true);
 	        inprocServer32.DeleteValue("CodeBase", false);
 	        inprocServer32.Close();
+
+	        k.Close();
         }
 	}
 }

@@ -17,7 +17,10 @@ namespace VelroVio
 			new Bitmap(7, 5).Save(png, ImageFormat.Png);
 			TelmeZaImage image = new TelmeZaImage();
 			image.Value = png.ToArray();
-			Assert.Equal(new Size(7, 5), ((PictureBox)image.Controls[0]).Image.Size);
+			Image first = ((PictureBox)image.Controls[0]).Image;
+			Assert.Equal(new Size(7, 5), first.Size);
+			image.Value = png.ToArray();
+			Assert.Throws<ArgumentException>(() => first.Size);
 		}
 
 		[Fact]
